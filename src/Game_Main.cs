@@ -316,7 +316,7 @@ public class Game_Main : MonoBehaviour
 		{
 			if(Input.GetMouseButtonDown(0))
 			{
-				tp = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				tp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				// Inverse of the offset above: world units times 100, plus half the grid width of
 				// 12 per cell, over 24 per cell. The 116 matches the main board's -1.16 offset.
 				int tx = Mathf.FloorToInt((tp.x*100f + fldw*12)/24f);

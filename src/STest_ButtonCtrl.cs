@@ -54,7 +54,7 @@ public class STest_ButtonCtrl : MonoBehaviour
 		{
 			if(Input.GetMouseButtonDown(0))
 			{
-				tp = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				tp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				col = Physics2D.OverlapPoint(tp);
 				if(col != null)
 				{
